@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+
+using System.Windows.Forms;
+using System.Text.RegularExpressions;
+using DownVideo;
+
+/// <summary>
+/// Scrapes the configured "tudou" search page: each item-pattern match is narrowed with the detail
+/// pattern, and items the detail pattern misses are skipped rather than reported.
+/// </summary>
+internal sealed class VideoSearcher : SearchProviderBase {
+	private CompletionHandler searchCompleted;
+	public WebClientEx client;
+	public override event CompletionHandler SearchCompleted {
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+		add {
+			searchCompleted += value;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+		remove {
+			searchCompleted -= value;
+		}
+	}
+	public override void Search(SearchRequest request) {
+		this.bmg = request;
+		this.client = new WebClientEx();
+		string url = Sites.Instance.GetSearcherUrl("tudou");
+		// A "{0}" placeholder takes the term in place; otherwise the term is appended to the end
+		// of the URL.
+		if (url.Contains("{0}")) {
+			url = url.Replace("{0}", this.bmg.go);
+		} else {
+			url = url + this.bmg.go;
+		}
+		this.client.DownloadStringCompleted += delegate(object ___sender, DownloadStringEventArgs ___e) {
+			// A cancelled or failed download returns before SearchCompleted fires, so listeners
+			// get no callback in that case.
+			if (___e.Cancelled) {
+				return;
+			}
+			if (___e.Error!=null) {
+				return;
+			}
+			string text = ___e.any();
+			Regex root_item = new Regex(Sites.Instance.GetSearcherItemRegEx("tudou"), RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			string text_item;
+			for (Match match_item = root_item.Match(text) ; match_item.Success; match_item = match_item.NextMatch()) {
+				text_item = match_item.Result("${item}");
+				// The detail pattern must define the named groups id, pic, title, level and time.
+				Regex root_detail = new Regex(Sites.Instance.GetSearcherDetailRegEx("tudou"), RegexOptions.IgnoreCase | RegexOptions.Singleline);
+				Match match_detail = root_detail.Match(text_item);
+				if (match_detail.Success) {
+					SearchResult result = new SearchResult();
+					result.anw = -1;
+					result.anr = match_detail.Result("${id}");
+					result.anp = match_detail.Result("${pic}");
+					result.anu = match_detail.Result("${title}");
+					result.ant = match_detail.Result("${level}");
+					result.anq = match_detail.Result("${time}");
+					this.bmh.Add(result);
+				}
+			}
+			if (searchCompleted != null) {
+				searchCompleted(this.bmh, this.bmj);
+			}
+		};
+		try {
+			this.client.DownloadStringAsync(new Uri(url));
+		} catch {
+			if (searchCompleted != null) {
+				searchCompleted(this.bmh, this.bmj);
+			}
+		}
+	}
+}
