@@ -9,5 +9,29 @@ namespace DownVideo.Properties
         {
             get { return defaultInstance; }
         }
+
+        [System.Configuration.UserScopedSetting()]
+        [System.Configuration.DefaultSettingValue("")]
+        public string WorkingDirectory
+        {
+            get { return (string)this["WorkingDirectory"]; }
+            set { this["WorkingDirectory"] = value; }
+        }
+
+        [System.Configuration.UserScopedSetting()]
+        [System.Configuration.DefaultSettingValue("AUTO")]
+        public string YouTubeQuality
+        {
+            get { return (string)this["YouTubeQuality"]; }
+            set { this["YouTubeQuality"] = value; }
+        }
+
+        [System.Configuration.UserScopedSetting()]
+        [System.Configuration.DefaultSettingValue("False")]
+        public bool DailymotionHQ
+        {
+            get { return (bool)this["DailymotionHQ"]; }
+            set { this["DailymotionHQ"] = value; }
+        }
     }
 }
