@@ -29,7 +29,7 @@ sealed class VideoLinkParser
         }
 
         if (DownVideo.Sites.Instance.GetSite(uri.Host) != string.Empty)
-            return new HttpMediaSource();
+            return new HttpMediaSource(address);
 
         return null;
     }

@@ -10,6 +10,11 @@ namespace DownVideo
 {
     public class Sites
     {
+        public enum SiteKind
+        {
+            Video
+        }
+
         private XmlDocument m_SitesDoc;
 
         private Assembly m_SitesLib;

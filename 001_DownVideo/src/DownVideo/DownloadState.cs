@@ -1,0 +1,13 @@
+namespace DownVideo
+{
+    internal enum DownloadState
+    {
+        Pending,
+        Downloading,
+        Decoding,
+        Extracting,
+        Muxing,
+        Finished,
+        Stopped
+    }
+}

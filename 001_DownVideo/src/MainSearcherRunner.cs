@@ -1,0 +1,30 @@
+/// <summary>
+/// Runs the main search, a VideoSearcher that reports to the manager.
+/// </summary>
+sealed class MainSearcherRunner
+{
+    private VideoSearcher searcher;
+
+    public MainSearcherRunner(SearchManager manager)
+    {
+        searcher = new VideoSearcher();
+        searcher.bmj = manager;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+    public void add_SearchCompleted(CompletionHandler value)
+    {
+        searcher.SearchCompleted += value;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+    public void remove_SearchCompleted(CompletionHandler value)
+    {
+        searcher.SearchCompleted -= value;
+    }
+
+    public void Search(SearchRequest request)
+    {
+        searcher.Search(request);
+    }
+}
