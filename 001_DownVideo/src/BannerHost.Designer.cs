@@ -5,7 +5,7 @@ using System.Windows;
 using System.Linq;
 using System.Windows.Forms;
 
-public sealed class BannerHost : UserControl {
+public sealed partial class BannerHost : UserControl {
 	private System.ComponentModel.IContainer components;
 
 	/// <summary>
