@@ -103,12 +103,12 @@ namespace DownVideo
 
             fs.Close();
             m_SitesLib = System.Reflection.Assembly.Load(ast);
-            m_Webs = m_SitesLib.GetType("DownVideo.webs");
+            m_Webs = m_SitesLib.GetType("SitesLib.Webs");
         }
 
         internal string DownloadVideo(WebClientEx wc, string siteId, string pageUrl, ref string fileName)
         {
-            string methodName = "DownVideo." + siteId;
+            string methodName = "GetFlv_" + GetHandler(siteId);
             object[] parameters = new object[] { wc, pageUrl, fileName };
             try
             {
@@ -120,6 +120,15 @@ namespace DownVideo
             {
                 return string.Empty;
             }
+        }
+
+        public string GetHandler(string strSiteId)
+        {
+            XmlNode oNode = m_SitesDoc.SelectSingleNode("/Sites/" + strSiteId + "/Handler");
+            if (oNode != null)
+                return oNode.InnerText;
+            else
+                return string.Empty;
         }
 
         public string GetPageRegEx1(string strSiteId)
