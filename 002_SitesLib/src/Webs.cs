@@ -342,7 +342,7 @@ namespace SitesLib
 			if (url.Length > 0) {
 				string ret = string.Empty;
 				if (Utils.GetDailymotionHQEnabled()) {
-					ret = regExResult(url, @"^(.*?)H264-320x240", "$1H264-848x480");
+					ret = regExResult(url, @"^(.*?)H264-320x240(.*)$", "$1H264-848x480$2");
 					if (ret.Length == 0) {
 						ret = regExResult(url, @"^(.*?)H264-320x240", "$1H264-848x480");
 					}
@@ -351,7 +351,7 @@ namespace SitesLib
 					}
 				}
 				if (ret.Length == 0){
-					ret = regExResult(url, @"^(.*?)H264-320x240", @"$1H264-320x240");
+					ret = regExResult(url, @"^(.*?)H264-320x240(.*)$", @"$1H264-320x240$2");
 					if (ret.Length == 0){
 						ret = regExResult(url, @"^(.*?)H264-320x240", @"$1H264-512x384");
 					}
