@@ -1,0 +1,1 @@
+<video id="2525" src="http://fotos.libero.it/media/2525.flv" />
