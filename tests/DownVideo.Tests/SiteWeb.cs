@@ -17,6 +17,11 @@ sealed class SiteWeb : IDisposable
 
     public readonly List<LocalWeb.Request> Requests = new List<LocalWeb.Request>();
 
+    /// <summary>
+    /// Addresses answered 404 although their file is there.
+    /// </summary>
+    public readonly HashSet<string> Gone = new HashSet<string>();
+
     private readonly LocalWeb web;
     private readonly IWebProxy previous;
 
@@ -56,7 +61,7 @@ sealed class SiteWeb : IDisposable
         lock (Requests)
             Requests.Add(request);
         string path = FileFor(request.Url);
-        if (!File.Exists(path))
+        if (!File.Exists(path) || Gone.Contains(request.Url.ToString()))
             return null;
         return new LocalWeb.Response { Body = File.ReadAllBytes(path) };
     }

@@ -8,7 +8,7 @@ public class WindowTests
     [Fact]
     public void TheMainWindowShowsTheBannerWithNameAndVersion()
     {
-        using (MainForm form = new MainForm())
+        using (MainForm form = new MainForm(null))
         {
             form.Show();
             Application.DoEvents();

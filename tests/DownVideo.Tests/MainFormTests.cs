@@ -1,0 +1,121 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DownVideo;
+using DownVideo.Properties;
+using Xunit;
+
+public class MainFormTests : IDisposable
+{
+    private readonly SiteWeb web = new SiteWeb();
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "downvideo-" + Guid.NewGuid().ToString("N"));
+    private MainForm form;
+
+    public MainFormTests()
+    {
+        Settings.Default.WorkingDirectory = folder;
+    }
+
+    public void Dispose()
+    {
+        if (form != null)
+            form.Dispose();
+        Settings.Default.WorkingDirectory = string.Empty;
+        web.Dispose();
+        if (Directory.Exists(folder))
+            Directory.Delete(folder, true);
+    }
+
+    private T Find<T>(string name) where T : Control
+    {
+        return (T)form.Controls.Find(name, true).Single();
+    }
+
+    private ListView Rows
+    {
+        get { return Find<ListView>("listResults"); }
+    }
+
+    private void Open(string startAddress)
+    {
+        form = new MainForm(startAddress);
+        form.Show();
+        Application.DoEvents();
+    }
+
+    private void Click(string button, string address)
+    {
+        Find<TextBox>("textAddress").Text = address;
+        Find<Button>(button).PerformClick();
+    }
+
+    private void WaitFor(Func<bool> condition)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition() && watch.ElapsedMilliseconds < 10000)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(20);
+        }
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void TheMovierAddressIsDownloadedIntoTheWorkingDirectory()
+    {
+        Open(Program.GetStartAddress(new[] { "-pi", "-w", "movier://www.tvazteca.com/videos/88" }));
+
+        WaitFor(() => Rows.Items.Count == 1 && Rows.Items[0].SubItems[1].Text == "Finished");
+        string media = SiteWeb.FileFor(new Uri("http://www.tvazteca.com/media/88.flv"));
+        ListViewItem row = Rows.Items[0];
+        Assert.Equal(new[] { "Noticias de la noche", "Finished", Utils.SizeToString(new FileInfo(media).Length) }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(3).Select(s => s.Text));
+        Assert.Equal(0, row.ImageIndex);
+        Assert.Equal(File.ReadAllBytes(media), File.ReadAllBytes(Path.Combine(folder, "Noticias de la noche.flv")));
+    }
+
+    [Fact]
+    public void AFailedDownloadEndsStopped()
+    {
+        web.Gone.Add("http://fotos.libero.it/media/2525.flv");
+        Open(null);
+        Click("buttonDownload", "http://fotos.libero.it/video/2525");
+
+        WaitFor(() => Rows.Items.Count == 1 && Rows.Items[0].SubItems[1].Text == "Stopped");
+        Assert.Equal("0 KB", Rows.Items[0].SubItems[2].Text);
+    }
+
+    [Fact]
+    public void AnAddressOfNoKnownSiteOrWithoutALinkIsReported()
+    {
+        Open(null);
+        Click("buttonDownload", "http://blog.example.com/");
+        Assert.Equal(new SiteLookupException().Message, Find<Label>("labelStatus").Text);
+
+        Find<Label>("labelStatus").Text = string.Empty;
+        Click("buttonDownload", "http://www.metacafe.com/watch/999/gone");
+        Assert.Equal(new SiteLookupException().Message, Find<Label>("labelStatus").Text);
+        Assert.Empty(Rows.Items);
+    }
+
+    [Fact]
+    public void LinksGiveARowPerLink()
+    {
+        Open(null);
+        Click("buttonLinks", "http://blog.example.com/");
+
+        Assert.Equal(new[] { "http://www.youtube.com/watch?v=Yt8vq2Lk3Mw", "http://www.dailymotion.com/video/x7tgad", "http://www.dailymotion.com/cdn/H264-320x240/video/x7tgad.mp4?auth=0" },
+            Rows.Items.Cast<ListViewItem>().Select(i => i.Text));
+    }
+
+    [Fact]
+    public void TheMainSearchGivesARowPerResult()
+    {
+        Open(null);
+        Click("buttonSearch", "cats");
+
+        WaitFor(() => Rows.Items.Count == 2);
+        Assert.Equal(new[] { "Cats on a wall 01:02", "Cat and dog 03:40" }, Rows.Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[5].Text));
+    }
+}
