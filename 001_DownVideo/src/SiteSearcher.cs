@@ -16,7 +16,6 @@ sealed class SiteSearcher
     private float relevance;
     private List<SearchResult> results = new List<SearchResult>();
     private CompletionHandler searchCompleted;
-    private WebClientEx client;
 
     public SiteSearcher(SearchManager manager, string urlsearch, string itemre, string detailre, float relevance)
     {
@@ -51,7 +50,7 @@ sealed class SiteSearcher
         else
             url = url + request.go;
 
-        client = new WebClientEx();
+        WebClientEx client = new WebClientEx();
         client.DownloadStringCompleted += new DownloadStringHandler(OnDownloadStringCompleted);
         try
         {
