@@ -37,7 +37,8 @@ def make_ca():
     os.makedirs(CA, exist_ok=True)
     if not os.path.exists(os.path.join(CA, 'ca.pem')):
         openssl('req', '-x509', '-newkey', 'rsa:2048', '-nodes', '-days', '3650',
-                '-subj', '/CN=DownVideo stand-in web CA',
+                # Its own name, so that a trust store holding an earlier one tells them apart.
+                '-subj', '/CN=DownVideo stand-in web CA %s' % os.urandom(4).hex(),
                 '-keyout', os.path.join(CA, 'ca.key'), '-out', os.path.join(CA, 'ca.pem'))
         openssl('genrsa', '-out', os.path.join(CA, 'host.key'), '2048')
 
