@@ -1,4 +1,4 @@
-// Stand-in for the cipher of the program's hidden resources (shared/DESIGN.md, "Hidden texts"):
+// Stand-in for the cipher of the program's hidden resources (README, "Stand-ins"):
 // no decoder is written. Decrypt hands the bytes back unchanged, so the site table ships as
 // plain XML.
 static class ResourceCipher

@@ -1,4 +1,4 @@
-// Stand-in for the program's hidden-text table (shared/DESIGN.md, "Hidden texts"): the texts
+// Stand-in for the program's hidden-text table (README, "Stand-ins"): the texts
 // are not decoded here. Get answers the id's own digits, as a table answers a missing entry
 // with its key.
 static class StringLookup

@@ -90,7 +90,7 @@ sealed partial class MainForm : Form
         }
         catch (UriFormatException)
         {
-            // The icon address is made of hidden texts (shared/DESIGN.md): the placeholder stays.
+            // The icon address is made of hidden texts (StringLookup, in stubs/): the placeholder stays.
         }
         item.ImageIndex = icon;
 
@@ -144,7 +144,7 @@ sealed partial class MainForm : Form
         }
         catch (XPathException)
         {
-            // The four site searchers' site ids are hidden texts (shared/DESIGN.md): they can't
+            // The four site searchers' site ids are hidden texts (StringLookup, in stubs/): they can't
             // start, and the main search goes on.
         }
     }

@@ -68,7 +68,7 @@ public class SitesTests : IDisposable
         ManualResetEvent done = new ManualResetEvent(false);
         manager.AddMainSearchCompleted(delegate { done.Set(); });
 
-        // The four site searchers' site ids are hidden texts (shared/DESIGN.md), so they fail
+        // The four site searchers' site ids are hidden texts (StringLookup, in stubs/), so they fail
         // after the main search has started.
         Assert.Throws<XPathException>(() => manager.StartSearches(new SearchRequest { siteName = "tudou", go = "cats" }));
 
