@@ -2,9 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DownVideo;
 using DownVideo.Properties;
+using Microsoft.Win32;
 using Xunit;
 
 public class MainFormTests : IDisposable
@@ -73,6 +75,28 @@ public class MainFormTests : IDisposable
         Assert.Equal(new[] { "Noticias de la noche", "Finished", Utils.SizeToString(new FileInfo(media).Length) }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(3).Select(s => s.Text));
         Assert.Equal(0, row.ImageIndex);
         Assert.Equal(File.ReadAllBytes(media), File.ReadAllBytes(Path.Combine(folder, "Noticias de la noche.flv")));
+    }
+
+    [Fact]
+    public void TheMovierCommandStartsTheProgramWithTheAddress()
+    {
+        try
+        {
+            Assert.True(Utils.AssignMlinksCurrentUser());
+            Assert.True(Utils.MLinksAssignedCurrentUser());
+            string command;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Classes\Movier\shell\open\command"))
+                command = (string)key.GetValue(string.Empty);
+            // Split as Windows splits a command line: quotes keep the spaces of a path.
+            string[] args = Regex.Matches(command.Replace("%1", "movier://www.tvazteca.com/videos/88"), "\"([^\"]*)\"|\\S+").Cast<Match>()
+                .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
+            Assert.Equal(Application.ExecutablePath, args[0]);
+            Assert.Equal("http://www.tvazteca.com/videos/88", Program.GetStartAddress(args.Skip(1).ToArray()));
+        }
+        finally
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\Movier", false);
+        }
     }
 
     [Fact]

@@ -270,7 +270,7 @@ namespace DownVideo
                 if (srkey != null)
                     srkey.Close();
                 rkey.Close();
-                if (path != @"-pi " + System.Windows.Forms.Application.ExecutablePath + @" -w %1")
+                if (path != "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -pi -w \"%1\"")
                 {
                     return false;
                 }
@@ -297,7 +297,7 @@ namespace DownVideo
                 if (srkey != null)
                     srkey.Close();
                 rkey.Close();
-                if (path != @"-pi " + System.Windows.Forms.Application.ExecutablePath + @" -w %1")
+                if (path != "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -pi -w \"%1\"")
                 {
                     return false;
                 }
@@ -329,9 +329,9 @@ namespace DownVideo
                 }
                 rkey.Close();
                 string path = (string)srkey.GetValue(string.Empty);
-                if (path != @"-pi " + System.Windows.Forms.Application.ExecutablePath + @" -w %1")
+                if (path != "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -pi -w \"%1\"")
                 {
-                    path = @"-pi " + System.Windows.Forms.Application.ExecutablePath + @" -w %1";
+                    path = "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -pi -w \"%1\"";
                     srkey.SetValue(string.Empty, path);
                 }
                 srkey.Close();
@@ -364,9 +364,9 @@ namespace DownVideo
                 }
                 rkey.Close();
                 string path = (string)srkey.GetValue(string.Empty);
-                if (path != @"-pi " + System.Windows.Forms.Application.ExecutablePath + @" -w %1")
+                if (path != "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -pi -w \"%1\"")
                 {
-                    path = @"-pi " + System.Windows.Forms.Application.ExecutablePath + @" -w %1";
+                    path = "\"" + System.Windows.Forms.Application.ExecutablePath + "\" -pi -w \"%1\"";
                     srkey.SetValue(string.Empty, path);
                 }
                 srkey.Close();
