@@ -42,6 +42,8 @@ namespace DownVideo
                     catch 
                     {
                         MessageBox.Show("Error interno, no se puede obtener la información de los sitios", "Error interno", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        m_SitesDoc = new XmlDocument();
+                        return;
                     }
                 }
             }
