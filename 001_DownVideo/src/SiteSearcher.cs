@@ -39,16 +39,16 @@ sealed class SiteSearcher
     }
 
     /// <summary>
-    /// A cancelled or failed download reports nothing, as in VideoSearcher; an address that can't
-    /// be requested reports the empty list at once.
+    /// A cancelled or failed download reports the empty list, as in VideoSearcher; an address that
+    /// can't be requested reports it at once.
     /// </summary>
     public void Search(SearchRequest request)
     {
         string url = urlSearch;
         if (url.Contains("{0}"))
-            url = url.Replace("{0}", request.go);
+            url = url.Replace("{0}", Uri.EscapeDataString(request.go));
         else
-            url = url + request.go;
+            url = url + Uri.EscapeDataString(request.go);
 
         WebClientEx client = new WebClientEx();
         client.DownloadStringCompleted += new DownloadStringHandler(OnDownloadStringCompleted);
@@ -66,7 +66,11 @@ sealed class SiteSearcher
     private void OnDownloadStringCompleted(object sender, DownloadStringEventArgs e)
     {
         if (e.Cancelled || e.Error != null)
+        {
+            if (searchCompleted != null)
+                searchCompleted(results, manager);
             return;
+        }
 
         Regex itemRe = new Regex(itemRegEx, RegexOptions.IgnoreCase | RegexOptions.Singleline);
         Regex detailRe = new Regex(detailRegEx, RegexOptions.IgnoreCase | RegexOptions.Singleline);

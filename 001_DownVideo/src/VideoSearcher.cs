@@ -30,17 +30,23 @@ internal sealed class VideoSearcher : SearchProviderBase {
 		// A "{0}" placeholder takes the term in place; otherwise the term is appended to the end
 		// of the URL.
 		if (url.Contains("{0}")) {
-			url = url.Replace("{0}", this.bmg.go);
+			url = url.Replace("{0}", Uri.EscapeDataString(this.bmg.go));
 		} else {
-			url = url + this.bmg.go;
+			url = url + Uri.EscapeDataString(this.bmg.go);
 		}
 		this.client.DownloadStringCompleted += delegate(object ___sender, DownloadStringEventArgs ___e) {
-			// A cancelled or failed download returns before SearchCompleted fires, so listeners
-			// get no callback in that case.
+			// A cancelled or failed download reports the empty list, so listeners learn that the
+			// search ended.
 			if (___e.Cancelled) {
+				if (searchCompleted != null) {
+					searchCompleted(this.bmh, this.bmj);
+				}
 				return;
 			}
 			if (___e.Error!=null) {
+				if (searchCompleted != null) {
+					searchCompleted(this.bmh, this.bmj);
+				}
 				return;
 			}
 			string text = ___e.any();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
+using System.Xml.XPath;
 using Xunit;
 
 public class SearchTests
@@ -44,8 +45,30 @@ public class SearchTests
     }
 
     [Fact]
-    public void SiteSearcherReportsNothingFoundForAnAddressItCannotRequest()
+    public void SiteSearcherReportsNothingFoundForAnAddressItCannotRequestOrAPageThatFails()
     {
         Assert.Empty(RunSiteSearcher("not an address ", new SearchManager()));
+        using (LocalWeb web = new LocalWeb(r => null))
+            Assert.Empty(RunSiteSearcher(web.Prefix + "search?q=", new SearchManager()));
+    }
+
+    [Fact]
+    public void TheMainSearchReportsNothingFoundWhenItsPageFails()
+    {
+        using (new SiteWeb())
+        {
+            SearchManager manager = new SearchManager();
+            List<SearchResult> found = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            manager.AddMainSearchCompleted(delegate(List<SearchResult> results, SearchManager sender)
+            {
+                found = results;
+                done.Set();
+            });
+            // There is no page for "dogs"; the four site searchers' ids are hidden texts and throw.
+            Assert.Throws<XPathException>(() => manager.StartSearches(new SearchRequest { siteName = "tudou", go = "dogs" }));
+            Assert.True(done.WaitOne(10000));
+            Assert.Empty(found);
+        }
     }
 }
