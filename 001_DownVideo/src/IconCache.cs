@@ -76,8 +76,8 @@ sealed class IconCache
 
             int index = images.Images.IndexOfKey(siteName);
 
-            // This throws when nobody is subscribed, and the throw falls into the Bitmap fallback.
-            iconLoaded(siteName, index);
+            if (iconLoaded != null)
+                iconLoaded(siteName, index);
         }
         catch (Exception)
         {
@@ -89,7 +89,8 @@ sealed class IconCache
 
                 int index = images.Images.IndexOfKey(siteName);
 
-                iconLoaded(siteName, index);
+                if (iconLoaded != null)
+                    iconLoaded(siteName, index);
             }
             catch (Exception) { }
         }

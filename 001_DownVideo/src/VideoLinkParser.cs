@@ -105,6 +105,10 @@ sealed class VideoLinkParser
             MessageBox.Show(e.Message, Localizer.GetInstance().Translate(StringLookup.Get(1943586178)), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             return null;
         }
+        finally
+        {
+            client.Dispose();
+        }
 
         return ExtractLinks(html, url);
     }
