@@ -37,13 +37,7 @@ internal sealed class VideoSearcher : SearchProviderBase {
 		this.client.DownloadStringCompleted += delegate(object ___sender, DownloadStringEventArgs ___e) {
 			// A cancelled or failed download reports the empty list, so listeners learn that the
 			// search ended.
-			if (___e.Cancelled) {
-				if (searchCompleted != null) {
-					searchCompleted(this.bmh, this.bmj);
-				}
-				return;
-			}
-			if (___e.Error!=null) {
+			if (___e.Cancelled || ___e.Error!=null) {
 				if (searchCompleted != null) {
 					searchCompleted(this.bmh, this.bmj);
 				}
