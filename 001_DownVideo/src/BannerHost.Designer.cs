@@ -56,7 +56,7 @@ public sealed partial class BannerHost : UserControl {
 		if (this.banner == null) {
 			return;
 		}
-		this.banner.ro();
+		this.banner.Show();
 	}
 	private StatusBanner banner;
 	public void AddBanner() {

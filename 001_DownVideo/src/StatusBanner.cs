@@ -2,14 +2,11 @@ using System.Windows.Forms;
 using DownVideo;
 
 /// <summary>
-/// Shows the program's name and version; it stays hidden until ro() shows it.
+/// Shows the program's name and version; it starts hidden, until BannerHost.ShowBanner shows it.
 /// </summary>
 sealed partial class StatusBanner : UserControl {
 	public StatusBanner() {
 		InitializeComponent();
 		this.labelVersion.Text = "DownVideo " + Utils.PROGRAM_VERSION;
-	}
-	public void ro() {
-		this.Visible = true;
 	}
 }
