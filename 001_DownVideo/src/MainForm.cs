@@ -140,7 +140,7 @@ sealed partial class MainForm : Form
         manager.AddSeventhSearchCompleted(new CompletionHandler(OnSearchCompleted));
         try
         {
-            manager.StartSearches(new SearchRequest { siteName = "tudou", go = textAddress.Text });
+            manager.StartSearches(new SearchRequest { siteName = "tudou", term = textAddress.Text });
         }
         catch (XPathException)
         {
@@ -154,7 +154,7 @@ sealed partial class MainForm : Form
         OnWindowThread(delegate
         {
             foreach (SearchResult result in results)
-                listResults.Items.Add(new ListViewItem(new string[] { result.anu, string.Empty, string.Empty, string.Empty, string.Empty, result.anq }));
+                listResults.Items.Add(new ListViewItem(new string[] { result.title, string.Empty, string.Empty, string.Empty, string.Empty, result.time }));
         });
     }
 

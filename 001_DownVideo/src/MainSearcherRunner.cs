@@ -8,17 +8,17 @@ sealed class MainSearcherRunner
     public MainSearcherRunner(SearchManager manager)
     {
         searcher = new VideoSearcher();
-        searcher.bmj = manager;
+        searcher.manager = manager;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void add_SearchCompleted(CompletionHandler value)
+    public void AddSearchCompleted(CompletionHandler value)
     {
         searcher.SearchCompleted += value;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void remove_SearchCompleted(CompletionHandler value)
+    public void RemoveSearchCompleted(CompletionHandler value)
     {
         searcher.SearchCompleted -= value;
     }

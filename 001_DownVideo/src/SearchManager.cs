@@ -191,20 +191,20 @@ sealed class SearchManager
     {
         request = value;
         mainSearcher = new MainSearcherRunner(this);
-        mainSearcher.add_SearchCompleted(new CompletionHandler(OnMainSearchCompleted));
+        mainSearcher.AddSearchCompleted(new CompletionHandler(OnMainSearchCompleted));
         mainSearcher.Search(request);
         // The last argument is 0 for this searcher and 60 for the other three site searchers.
         thirdSearcher = new SiteSearcher(this, DownVideo.Sites.Instance.GetSearcherUrl(StringLookup.Get(1943594411)), DownVideo.Sites.Instance.GetSearcherItemRegEx(StringLookup.Get(1943594411)), DownVideo.Sites.Instance.GetSearcherDetailRegEx(StringLookup.Get(1943594411)), 0f);
-        thirdSearcher.add_SearchCompleted(new CompletionHandler(OnThirdSearchCompleted));
+        thirdSearcher.AddSearchCompleted(new CompletionHandler(OnThirdSearchCompleted));
         thirdSearcher.Search(request);
         fourthSearcher = new SiteSearcher(this, DownVideo.Sites.Instance.GetSearcherUrl(StringLookup.Get(1943593747)), DownVideo.Sites.Instance.GetSearcherItemRegEx(StringLookup.Get(1943593747)), DownVideo.Sites.Instance.GetSearcherDetailRegEx(StringLookup.Get(1943593747)), 60f);
-        fourthSearcher.add_SearchCompleted(new CompletionHandler(OnFourthSearchCompleted));
+        fourthSearcher.AddSearchCompleted(new CompletionHandler(OnFourthSearchCompleted));
         fourthSearcher.Search(request);
         sixthSearcher = new SiteSearcher(this, DownVideo.Sites.Instance.GetSearcherUrl(StringLookup.Get(1943594142)), DownVideo.Sites.Instance.GetSearcherItemRegEx(StringLookup.Get(1943594142)), DownVideo.Sites.Instance.GetSearcherDetailRegEx(StringLookup.Get(1943594142)), 60f);
-        sixthSearcher.add_SearchCompleted(new CompletionHandler(OnSixthSearchCompleted));
+        sixthSearcher.AddSearchCompleted(new CompletionHandler(OnSixthSearchCompleted));
         sixthSearcher.Search(request);
         seventhSearcher = new SiteSearcher(this, DownVideo.Sites.Instance.GetSearcherUrl(StringLookup.Get(1943598102)), DownVideo.Sites.Instance.GetSearcherItemRegEx(StringLookup.Get(1943598102)), DownVideo.Sites.Instance.GetSearcherDetailRegEx(StringLookup.Get(1943598102)), 60f);
-        seventhSearcher.add_SearchCompleted(new CompletionHandler(OnSeventhSearchCompleted));
+        seventhSearcher.AddSearchCompleted(new CompletionHandler(OnSeventhSearchCompleted));
         seventhSearcher.Search(request);
     }
 
@@ -215,7 +215,7 @@ sealed class SearchManager
     /// </summary>
     private void OnThirdSearchCompleted(List<SearchResult> results, SearchManager sender)
     {
-        thirdSearcher.remove_SearchCompleted(new CompletionHandler(OnThirdSearchCompleted));
+        thirdSearcher.RemoveSearchCompleted(new CompletionHandler(OnThirdSearchCompleted));
         thirdSearcher = null;
         thirdResults.AddRange(results);
         // The event receives only this batch, not the accumulated list.
@@ -225,7 +225,7 @@ sealed class SearchManager
 
     private void OnFourthSearchCompleted(List<SearchResult> results, SearchManager sender)
     {
-        fourthSearcher.remove_SearchCompleted(new CompletionHandler(OnFourthSearchCompleted));
+        fourthSearcher.RemoveSearchCompleted(new CompletionHandler(OnFourthSearchCompleted));
         fourthSearcher = null;
         fourthResults.AddRange(results);
         if (fourthSearchCompleted != null)
@@ -234,7 +234,7 @@ sealed class SearchManager
 
     private void OnSixthSearchCompleted(List<SearchResult> results, SearchManager sender)
     {
-        sixthSearcher.remove_SearchCompleted(new CompletionHandler(OnSixthSearchCompleted));
+        sixthSearcher.RemoveSearchCompleted(new CompletionHandler(OnSixthSearchCompleted));
         sixthSearcher = null;
 
         // Results from the sixth and seventh sources get relevance -1 before they are stored or
@@ -252,7 +252,7 @@ sealed class SearchManager
 
     private void OnSeventhSearchCompleted(List<SearchResult> results, SearchManager sender)
     {
-        seventhSearcher.remove_SearchCompleted(new CompletionHandler(OnSeventhSearchCompleted));
+        seventhSearcher.RemoveSearchCompleted(new CompletionHandler(OnSeventhSearchCompleted));
         seventhSearcher = null;
 
         foreach (SearchResult video in results)
@@ -270,7 +270,7 @@ sealed class SearchManager
     /// </summary>
     private void OnMainSearchCompleted(List<SearchResult> results, SearchManager sender)
     {
-        mainSearcher.remove_SearchCompleted(new CompletionHandler(OnMainSearchCompleted));
+        mainSearcher.RemoveSearchCompleted(new CompletionHandler(OnMainSearchCompleted));
         mainSearcher = null;
 
         firstResults.AddRange(results);

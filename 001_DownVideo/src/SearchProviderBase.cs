@@ -1,14 +1,13 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A search source: bmg is the request it runs, bmh the results it collects and bmj the manager
-/// it reports to.
+/// A search source: the request it runs, the results it collects and the manager it reports to.
 /// </summary>
 internal abstract class SearchProviderBase
 {
-    public SearchRequest bmg;
-    public List<SearchResult> bmh = new List<SearchResult>();
-    public SearchManager bmj;
+    public SearchRequest request;
+    public List<SearchResult> results = new List<SearchResult>();
+    public SearchManager manager;
 
     public abstract event CompletionHandler SearchCompleted;
 

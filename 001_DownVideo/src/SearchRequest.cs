@@ -1,8 +1,8 @@
 /// <summary>
-/// What to search for: the term (go) and the site of the main search.
+/// What to search for: the term and the site of the main search.
 /// </summary>
 sealed class SearchRequest
 {
     public string siteName;
-    public string go;
+    public string term;
 }

@@ -1,14 +1,13 @@
 /// <summary>
-/// One video found by a search: its id (anr), picture (anp), title (anu), level (ant) and
-/// time (anq).
+/// One video found by a search: its id, picture, title, level and time.
 /// </summary>
 sealed class SearchResult
 {
     public float relevance;
     public int anw;
-    public string anr;
-    public string anp;
-    public string anu;
-    public string ant;
-    public string anq;
+    public string id;
+    public string picture;
+    public string title;
+    public string level;
+    public string time;
 }

@@ -27,13 +27,13 @@ sealed class SiteSearcher
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void add_SearchCompleted(CompletionHandler value)
+    public void AddSearchCompleted(CompletionHandler value)
     {
         searchCompleted += value;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void remove_SearchCompleted(CompletionHandler value)
+    public void RemoveSearchCompleted(CompletionHandler value)
     {
         searchCompleted -= value;
     }
@@ -46,9 +46,9 @@ sealed class SiteSearcher
     {
         string url = urlSearch;
         if (url.Contains("{0}"))
-            url = url.Replace("{0}", Uri.EscapeDataString(request.go));
+            url = url.Replace("{0}", Uri.EscapeDataString(request.term));
         else
-            url = url + Uri.EscapeDataString(request.go);
+            url = url + Uri.EscapeDataString(request.term);
 
         WebClientEx client = new WebClientEx();
         client.DownloadStringCompleted += new DownloadStringHandler(OnDownloadStringCompleted);
@@ -74,7 +74,7 @@ sealed class SiteSearcher
 
         Regex itemRe = new Regex(itemRegEx, RegexOptions.IgnoreCase | RegexOptions.Singleline);
         Regex detailRe = new Regex(detailRegEx, RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        for (Match item = itemRe.Match(e.any()); item.Success; item = item.NextMatch())
+        for (Match item = itemRe.Match(e.GetResult()); item.Success; item = item.NextMatch())
         {
             Match detail = detailRe.Match(item.Result("${item}"));
             if (detail.Success)
@@ -82,11 +82,11 @@ sealed class SiteSearcher
                 SearchResult result = new SearchResult();
                 result.relevance = relevance;
                 result.anw = -1;
-                result.anr = detail.Result("${id}");
-                result.anp = detail.Result("${pic}");
-                result.anu = detail.Result("${title}");
-                result.ant = detail.Result("${level}");
-                result.anq = detail.Result("${time}");
+                result.id = detail.Result("${id}");
+                result.picture = detail.Result("${pic}");
+                result.title = detail.Result("${title}");
+                result.level = detail.Result("${level}");
+                result.time = detail.Result("${time}");
                 results.Add(result);
             }
         }

@@ -24,26 +24,26 @@ internal sealed class VideoSearcher : SearchProviderBase {
 		}
 	}
 	public override void Search(SearchRequest request) {
-		this.bmg = request;
+		this.request = request;
 		this.client = new WebClientEx();
 		string url = Sites.Instance.GetSearcherUrl("tudou");
 		// A "{0}" placeholder takes the term in place; otherwise the term is appended to the end
 		// of the URL.
 		if (url.Contains("{0}")) {
-			url = url.Replace("{0}", Uri.EscapeDataString(this.bmg.go));
+			url = url.Replace("{0}", Uri.EscapeDataString(this.request.term));
 		} else {
-			url = url + Uri.EscapeDataString(this.bmg.go);
+			url = url + Uri.EscapeDataString(this.request.term);
 		}
-		this.client.DownloadStringCompleted += delegate(object ___sender, DownloadStringEventArgs ___e) {
+		this.client.DownloadStringCompleted += delegate(object sender, DownloadStringEventArgs e) {
 			// A cancelled or failed download reports the empty list, so listeners learn that the
 			// search ended.
-			if (___e.Cancelled || ___e.Error!=null) {
+			if (e.Cancelled || e.Error!=null) {
 				if (searchCompleted != null) {
-					searchCompleted(this.bmh, this.bmj);
+					searchCompleted(this.results, this.manager);
 				}
 				return;
 			}
-			string text = ___e.any();
+			string text = e.GetResult();
 			Regex root_item = new Regex(Sites.Instance.GetSearcherItemRegEx("tudou"), RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			string text_item;
 			for (Match match_item = root_item.Match(text) ; match_item.Success; match_item = match_item.NextMatch()) {
@@ -54,23 +54,23 @@ internal sealed class VideoSearcher : SearchProviderBase {
 				if (match_detail.Success) {
 					SearchResult result = new SearchResult();
 					result.anw = -1;
-					result.anr = match_detail.Result("${id}");
-					result.anp = match_detail.Result("${pic}");
-					result.anu = match_detail.Result("${title}");
-					result.ant = match_detail.Result("${level}");
-					result.anq = match_detail.Result("${time}");
-					this.bmh.Add(result);
+					result.id = match_detail.Result("${id}");
+					result.picture = match_detail.Result("${pic}");
+					result.title = match_detail.Result("${title}");
+					result.level = match_detail.Result("${level}");
+					result.time = match_detail.Result("${time}");
+					this.results.Add(result);
 				}
 			}
 			if (searchCompleted != null) {
-				searchCompleted(this.bmh, this.bmj);
+				searchCompleted(this.results, this.manager);
 			}
 		};
 		try {
 			this.client.DownloadStringAsync(new Uri(url));
 		} catch {
 			if (searchCompleted != null) {
-				searchCompleted(this.bmh, this.bmj);
+				searchCompleted(this.results, this.manager);
 			}
 		}
 	}

@@ -13,13 +13,13 @@ public class SearchTests
         SiteSearcher searcher = new SiteSearcher(manager, urlsearch, ItemRegEx, DetailRegEx, 60f);
         List<SearchResult> found = null;
         ManualResetEvent done = new ManualResetEvent(false);
-        searcher.add_SearchCompleted(delegate(List<SearchResult> results, SearchManager sender)
+        searcher.AddSearchCompleted(delegate(List<SearchResult> results, SearchManager sender)
         {
             Assert.Same(manager, sender);
             found = results;
             done.Set();
         });
-        searcher.Search(new SearchRequest { siteName = "tudou", go = "cats" });
+        searcher.Search(new SearchRequest { siteName = "tudou", term = "cats" });
         Assert.True(done.WaitOne(10000));
         return found;
     }
@@ -37,7 +37,7 @@ public class SearchTests
             SearchResult only = Assert.Single(results);
             Assert.Equal(60f, only.relevance);
             Assert.Equal(-1, only.anw);
-            Assert.Equal(new[] { "abc", "p1.jpg", "Cats one", "HD", "01:02" }, new[] { only.anr, only.anp, only.anu, only.ant, only.anq });
+            Assert.Equal(new[] { "abc", "p1.jpg", "Cats one", "HD", "01:02" }, new[] { only.id, only.picture, only.title, only.level, only.time });
 
             RunSiteSearcher(web.Prefix + "search?q=", manager);
             Assert.Equal(new[] { "/search?q=cats&page=1", "/search?q=cats" }, asked);
@@ -66,7 +66,7 @@ public class SearchTests
                 done.Set();
             });
             // There is no page for "dogs"; the four site searchers' ids are hidden texts and throw.
-            Assert.Throws<XPathException>(() => manager.StartSearches(new SearchRequest { siteName = "tudou", go = "dogs" }));
+            Assert.Throws<XPathException>(() => manager.StartSearches(new SearchRequest { siteName = "tudou", term = "dogs" }));
             Assert.True(done.WaitOne(10000));
             Assert.Empty(found);
         }

@@ -70,12 +70,12 @@ public class SitesTests : IDisposable
 
         // The four site searchers' site ids are hidden texts (StringLookup, in stubs/), so they fail
         // after the main search has started.
-        Assert.Throws<XPathException>(() => manager.StartSearches(new SearchRequest { siteName = "tudou", go = "cats" }));
+        Assert.Throws<XPathException>(() => manager.StartSearches(new SearchRequest { siteName = "tudou", term = "cats" }));
 
         Assert.True(done.WaitOne(10000));
         List<SearchResult> results = manager.GetFirstResults();
-        Assert.Equal(new[] { "Cw3ezVAsQ7A", "Qm8pLk2xYt0" }, results.Select(r => r.anr));
-        Assert.Equal(new[] { "Cats on a wall", "HD", "01:02", "http://i1.tdimg.com/001/234/567/p.jpg" }, new[] { results[0].anu, results[0].ant, results[0].anq, results[0].anp });
+        Assert.Equal(new[] { "Cw3ezVAsQ7A", "Qm8pLk2xYt0" }, results.Select(r => r.id));
+        Assert.Equal(new[] { "Cats on a wall", "HD", "01:02", "http://i1.tdimg.com/001/234/567/p.jpg" }, new[] { results[0].title, results[0].level, results[0].time, results[0].picture });
     }
 
     [Theory]

@@ -62,7 +62,7 @@ public class WebClientExTests
             client.DownloadStringAsync(new Uri(web.Prefix + "missing"));
             Assert.True(done.WaitOne(10000));
             Assert.IsType<WebException>(text.Error);
-            Assert.Throws<TargetInvocationException>(() => text.any());
+            Assert.Throws<TargetInvocationException>(() => text.GetResult());
         }
     }
 }

@@ -6,7 +6,7 @@ namespace DownVideo
     public delegate void DownloadStringHandler(object sender, DownloadStringEventArgs e);
 
     /// <summary>
-    /// The outcome of WebClientEx.DownloadStringAsync; any() is the downloaded text.
+    /// The outcome of WebClientEx.DownloadStringAsync; GetResult() is the downloaded text.
     /// </summary>
     public class DownloadStringEventArgs : AsyncCompletedEventArgs
     {
@@ -19,7 +19,7 @@ namespace DownVideo
                 m_Result = e.Result;
         }
 
-        public string any()
+        public string GetResult()
         {
             RaiseExceptionIfNecessary();
             return m_Result;
