@@ -51,20 +51,19 @@ namespace DownVideo
         {
             if (speed == 0)
             {
-                return string.Intern("-");
+                return "-";
             }
             StringBuilder sb = new StringBuilder();
-            sb.Remove(0, sb.Length);
             if (speed < (1024 * 10))
             {
-                sb.Append(speed.ToString(string.Intern("#0.#")));
-                sb.Append(string.Intern(" B/s"));
+                sb.Append(speed.ToString("#0.#"));
+                sb.Append(" B/s");
             }
             else
             {
-                double s = speed / ((double)1024);
-                sb.Append(s.ToString(string.Intern("#0.#")));
-                sb.Append(string.Intern(" kB/s"));
+                double s = speed / 1024;
+                sb.Append(s.ToString("#0.#"));
+                sb.Append(" kB/s");
             }
             return sb.ToString();
         }
@@ -72,29 +71,29 @@ namespace DownVideo
         public static string SizeToString(long size)
         {
             if (size == 0)
-                return string.Intern("0 KB");
+                return "0 KB";
             StringBuilder ret = new StringBuilder();
             if (size < 1024) // Bytes
             {
                 ret.Append(size);
-                ret.Append(string.Intern(" B"));
+                ret.Append(" B");
             }
             else if (size >= 1024 && size < 1048576)
             {
                 ret.Append(size / 1024);
-                ret.Append(string.Intern(" KB"));
+                ret.Append(" KB");
             }
             else if (size >= 1048576 && size < (1024 * 1024 * 1024))
             {
                 float s = size / ((float)(1024 * 1024));
-                ret.Append(s.ToString(string.Intern("#0.#")));
-                ret.Append(string.Intern(" MB"));
+                ret.Append(s.ToString("#0.#"));
+                ret.Append(" MB");
             }
             else if (size >= (1024 * 1024 * 1024))
             {
                 float s = size / ((float)(1024 * 1024 * 1024));
-                ret.Append(s.ToString(string.Intern("#0.#")));
-                ret.Append(string.Intern(" GB"));
+                ret.Append(s.ToString("#0.#"));
+                ret.Append(" GB");
             }
             return ret.ToString();
         }
@@ -102,9 +101,9 @@ namespace DownVideo
         public static string SizePartialTotalToString(long partial, long total)
         {
             float sPartial = partial / ((float)(1024 * 1024));
-            string sP = sPartial.ToString(string.Intern("#0.#"));
-            string sT = ((float)(total / ((float)(1024 * 1024)))).ToString(string.Intern("#0.#"));
-            return sP + " " + "/" + " " + sT + " " + "MB";
+            string sP = sPartial.ToString("#0.#");
+            string sT = (total / ((float)(1024 * 1024))).ToString("#0.#");
+            return sP + " / " + sT + " MB";
         }
 
         public static string GetValidFileName(string filenametodisk)
