@@ -71,7 +71,7 @@ namespace DownVideo
 
         internal void LoadWebs(bool forcelocal)
         {
-            byte[] ast;
+            byte[] library;
             string root = AppContext.GetInstance().Config.GetWorkingDirectory();
             string filename = Path.Combine(root, "accesoweb.npm");
             string localendpath = Path.Combine(Application.StartupPath, "accesoweb.npm");
@@ -82,29 +82,27 @@ namespace DownVideo
             System.IO.FileStream fs = System.IO.File.Open(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
             fs.Seek(8, System.IO.SeekOrigin.Begin);
 
-            byte[] compdata = new byte[fs.Length * 20];
-            int compressedWritePos = 0;
+            byte[] decompressed = new byte[fs.Length * 20];
             int decompressedWritePos = 0;
 
             using (GZipStream gstream = new GZipStream(fs, CompressionMode.Decompress, false))
             {
                 while (true)
                 {
-                    int r = gstream.Read(compdata, compressedWritePos, 1000);
+                    int r = gstream.Read(decompressed, decompressedWritePos, 1000);
                     if (r == 0)
                     {
                         break;
                     }
-                    compressedWritePos += r;
                     decompressedWritePos += r;
                 }
             }
 
-            ast = new byte[decompressedWritePos];
-            Buffer.BlockCopy(compdata, 0, ast, 0, decompressedWritePos);
+            library = new byte[decompressedWritePos];
+            Buffer.BlockCopy(decompressed, 0, library, 0, decompressedWritePos);
 
             fs.Close();
-            m_SitesLib = System.Reflection.Assembly.Load(ast);
+            m_SitesLib = System.Reflection.Assembly.Load(library);
             m_Webs = m_SitesLib.GetType("SitesLib.Webs");
         }
 
