@@ -333,8 +333,8 @@ namespace SitesLib
         {
             string html = getDL(pageurl, wc);
 			if (html.Contains("lastFM")){
-				Uri ddd = new Uri(pageurl);
-				html = getDL("http://www.dailymotion.com/relatedArtist/" + HttpUtility.UrlEncode(ddd.PathAndQuery) + "/video/x4eslq", wc);
+				Uri pageUri = new Uri(pageurl);
+				html = getDL("http://www.dailymotion.com/relatedArtist/" + HttpUtility.UrlEncode(pageUri.PathAndQuery) + "/video/x4eslq", wc);
 			}
 			title = getPageTitle(html, string.Empty);
 			string url = regExResult(html, @".addVariable\(""video"",\s""(.*?)\""\);", "http://www.dailymotion.com/cdn/H264-320x240/video/$1.mp4?auth=0");
@@ -497,8 +497,7 @@ namespace SitesLib
 			                  Sites.Instance.GetGetURL(site)
 			                 );
 			byte[] cvrt = Convert.FromBase64String(preflv);
-			string prexprefflv = Encoding.UTF8.GetString(cvrt);
-			return prexprefflv;
+			return Encoding.UTF8.GetString(cvrt);
 		}
 		
 		public static string GetFlv_MyVideo(WebClientEx wc, string pageurl, ref string title) {
@@ -645,8 +644,8 @@ namespace SitesLib
 
             byte[] data = GetBytes(associatedval);
             System.Security.Cryptography.ICryptoTransform cTransform = rDel.CreateDecryptor();
-            byte[] outpra = cTransform.TransformFinalBlock(data, 0, data.Length);
-            string result = System.Text.Encoding.UTF8.GetString(outpra);
+            byte[] plain = cTransform.TransformFinalBlock(data, 0, data.Length);
+            string result = System.Text.Encoding.UTF8.GetString(plain);
             string ret = result.Replace("-", "");
             return ret;
         }
@@ -915,29 +914,29 @@ namespace SitesLib
 			int high = int.Parse(so);
             int low = int.Parse(lo);
             
-            StringBuilder sb123 = new StringBuilder();
+            StringBuilder bits = new StringBuilder();
             foreach (char c in data.ToCharArray())
 			{
-            	sb123.Append(Convert.ToString(Convert.ToInt32(c.ToString(), 16), 2).PadLeft(4, '0'));
+            	bits.Append(Convert.ToString(Convert.ToInt32(c.ToString(), 16), 2).PadLeft(4, '0'));
 			}
-			param = sb123.ToString();
+			param = bits.ToString();
 			
 			
-			int [] wtf = new int[384];
+			int [] keys = new int[384];
 			for (int i = 0; i < 384; i++) {
 				high = (high * 11 + 77213) % 81371;
 				low = (low * 17 + 92717) % 192811;
-				wtf[i] = (high + low) % 128;
+				keys[i] = (high + low) % 128;
 			}
 
 			char[] cc = param.ToCharArray();
 			for (int i = 256; i >= 0; i--) {
-				char lol = cc[wtf[i]];
-				cc[wtf[i]] = cc[i % 128];
-				cc[i % 128] = lol;
+				char swap = cc[keys[i]];
+				cc[keys[i]] = cc[i % 128];
+				cc[i % 128] = swap;
 			}
 			for (int i = 0; i < 128; i++) {
-				cc[i] = (char)(cc[i] ^ (wtf[i + 256] & 1));
+				cc[i] = (char)(cc[i] ^ (keys[i + 256] & 1));
 			}
 			param = new string(cc);
 			data = string.Empty;
@@ -977,30 +976,30 @@ namespace SitesLib
 			int high = int.Parse(so);
             int low = int.Parse(lo);
 
-            StringBuilder sb124 = new StringBuilder();
+            StringBuilder bits = new StringBuilder();
             foreach (char c in data.ToCharArray())
 			{
-            	sb124.Append(Convert.ToString(Convert.ToInt32(c.ToString(), 16), 2).PadLeft(4, '0'));
+            	bits.Append(Convert.ToString(Convert.ToInt32(c.ToString(), 16), 2).PadLeft(4, '0'));
 			}
-			param = sb124.ToString();
+			param = bits.ToString();
 			
 			
-			int [] wtf = new int[384];
+			int [] keys = new int[384];
 			for (int i = 0; i < 384; i++) {
 				high = (high * 11 + 77213) % 81371;
 				low = (low * 17 + 92717) % 192811;
-				wtf[i] = (high + low) % 128;
+				keys[i] = (high + low) % 128;
 			}
 			
 			
 			char[] cc = param.ToCharArray();
 			for (int i = 256; i >= 0; i--) {
-				char lol = cc[wtf[i]];
-				cc[wtf[i]] = cc[i % 128];
-				cc[i % 128] = lol;
+				char swap = cc[keys[i]];
+				cc[keys[i]] = cc[i % 128];
+				cc[i % 128] = swap;
 			}
 			for (int i = 0; i < 128; i++) {
-				cc[i] = (char)(cc[i] ^ (wtf[i + 256] & 1));
+				cc[i] = (char)(cc[i] ^ (keys[i + 256] & 1));
 			}
 			param = new string(cc);
 			data = string.Empty;
@@ -2271,11 +2270,11 @@ namespace SitesLib
             url = DecodeURL(url);
             string referenceUrl = regExResult(html, Sites.Instance.GetPageRegEx1(site), @"http\%3A\%2F\%2Fwww\.trilulilu\.ro\%2F(.*?)$");
             string stream = getDL(referenceUrl, wc);
-            string aa34 = regExResult(stream, @"http://fs(.*?)\.trilulilu\.ro/stream\.php\?type=video&), extractor: function\(data\) \{return data\.server(.*?)&hash=(.*?)&GLOBALS", "$1");
+            string hash = regExResult(stream, @"http://fs(.*?)\.trilulilu\.ro/stream\.php\?type=video&), extractor: function\(data\) \{return data\.server(.*?)&hash=(.*?)&GLOBALS", "$1");
             if (stream.Contains(".mp4")){
-            	aa34 = ".mp4";
+            	hash = ".mp4";
             }
-			url = url + "&hash=" + aa34 + "&type=flv";
+			url = url + "&hash=" + hash + "&type=flv";
         	return url;
         }
 
@@ -2614,8 +2613,8 @@ namespace SitesLib
             	              );
             }
             if (title.Length == 0) {
-            	Random fff = new Random();
-            	title = "tudou" + fff.Next().ToString() + ".avi";
+            	Random random = new Random();
+            	title = "tudou" + random.Next().ToString() + ".avi";
             }
             return flv;
         }
